@@ -151,7 +151,7 @@ internal class SpeechBubble : MonoBehaviour
     public void Activate(string message, bool realString = false)
     {
         // Finishes any grow-in or shrink-out synchronously by stepping it until it reports no more
-        // work, so the new layout starts from a settled state.
+        // work, and stops any pulse and bob, so the new layout starts from a settled state.
         if (startingCoroutine != null)
         {
             while (startingCoroutine.Step())
@@ -164,6 +164,10 @@ internal class SpeechBubble : MonoBehaviour
             {
             }
         }
+        scalingCoroutine.Stop();
+        scalingCoroutine = null;
+        bobbingCoroutine.Stop();
+        bobbingCoroutine = null;
 
         IsActivated = true;
         if (realString)

@@ -42,6 +42,11 @@ public class SpeechBubbleTests : SceneTest
         RunFrames(10);
         Assert.True(bubble.transform.localScale.x > endScale.x);
         Assert.True(bubble.transform.position.y > 2);
+
+        bubble.Activate("Greeting", new Vector3(5, 0, 0), Target(3, -2));
+        RunUntil(() => bubble.Started);
+        RunFrames(10);
+        Assert.Equal(5, bubble.transform.position.x);
     }
 
     [Fact]
