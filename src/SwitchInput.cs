@@ -15,7 +15,7 @@ internal class SwitchInput : MonoBehaviour
 
     public void Refresh()
     {
-        Misc.SetActiveRecursively(gameObject, !(DeactivateOn == SwitchInputController.LatestInput));
+        Misc.SetActiveRecursively(gameObject, DeactivateOn != SwitchInputController.LatestInput);
     }
 
     /// <summary>

@@ -37,10 +37,6 @@ internal class SwitchInputController : MonoBehaviour
                     OnRefresh();
                 }
             }
-            else
-            {
-                _latestInput = value;
-            }
         }
     }
 
