@@ -214,9 +214,9 @@ internal class SpeechBubble : MonoBehaviour
         endScale = new Vector3(0.05f, 0.05f, 0.05f);
         Vector3 currScale = transform.localScale;
         transform.localScale = endScale;
-        Vector3 upperLeftCorner = transform.TransformPoint(new Vector3(0, 0, 0));
-        Vector3 bottomRightCorenr = transform.TransformPoint(new Vector3(textSize.x * planeScale * .5f + 5, textSize.y * planeScale, 5));
-        Vector3 diff = bottomRightCorenr - upperLeftCorner;
+        Vector3 upperLeftCorner = transform.TransformPoint(Vector3.zero);
+        Vector3 bottomRightCorner = transform.TransformPoint(new Vector3(textSize.x * planeScale * .5f + 5, textSize.y * planeScale, 5));
+        Vector3 diff = bottomRightCorner - upperLeftCorner;
         Rect bubbleRect = new Rect(upperLeftCorner.x, upperLeftCorner.y - diff.y, diff.x, diff.y);
         if (Services.HUD.IntersectsHUD(bubbleRect))
         {
@@ -398,7 +398,7 @@ internal class SpeechBubble : MonoBehaviour
         }
         else
         {
-            Services.AudioManager.PlayOneShot(_appearSound, (Vector2)transform.position, AudioManager.AudioLayer.World);
+            Services.AudioManager.PlayOneShot(_appearSound, transform.position, AudioManager.AudioLayer.World);
         }
 
         while (counter < time)
@@ -436,7 +436,7 @@ internal class SpeechBubble : MonoBehaviour
         }
         else
         {
-            Services.AudioManager.PlayOneShot(_disappearSound, (Vector2)transform.position, AudioManager.AudioLayer.World);
+            Services.AudioManager.PlayOneShot(_disappearSound, transform.position, AudioManager.AudioLayer.World);
         }
         // The shrink reuses the grow-in duration.
         float time = Constants.SpeechBubble.StartingTime;
