@@ -51,7 +51,7 @@ public class SteamLeaderboards : MonoBehaviour
 			return;
 		}
 
-        impl = Platform.IsOuya ? (ILeaderboardsImpl)new LeaderboardsImplDummy() : new LeaderboardsImplAndroid();
+        impl = Platform.IsOuya ? new LeaderboardsImplDummy() : new LeaderboardsImplAndroid();
 
 		activeInstance = this;
 	}

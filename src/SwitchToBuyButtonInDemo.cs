@@ -12,7 +12,7 @@ public class SwitchToBuyButtonInDemo : MonoBehaviour
 			PackedSprite sprite = GetComponentInChildren<PackedSprite>();
 			sprite.PlayAnim(1);
 			GetComponent<PauseMenuSelectable>()._command = "buy";
-			sprite.gameObject.transform.localScale = new Vector3(0.46f, 0.13f, 1);
+			sprite.transform.localScale = new Vector3(0.46f, 0.13f, 1);
 		}
 	}
 }
